@@ -1,0 +1,4 @@
+namespace BrineNex.DotsGame {
+    public partial class App : System.Windows.Application {
+    }
+}
