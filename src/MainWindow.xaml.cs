@@ -57,12 +57,13 @@ namespace BrineNex.DotsGame
             this.CommandBindings.Add(ColorChangeCommand);
             UserHelpCommand.Executed += new ExecutedRoutedEventHandler(this.UserHelp_Executed);
             this.CommandBindings.Add(UserHelpCommand);
+            this.DotUI.AddHandler(UIDotCorner.SegmentClickEvent, new UIDotCorner.SegmentClickEventHandler(this.HumanMove));
 
             /* Join game with skins and settings. */
             this.menuHintDefault.IsChecked = Settings.Default.ShowHintDefault;
+            NavigationCommands.Refresh.Execute(this.Scoreboard.SkinName, null);
             this.DotUI.DotsPerRow = this.Scoreboard.DotsPerRow;
             ApplicationCommands.New.Execute(ApplicationCommands.New, null);
-            NavigationCommands.Refresh.Execute(this.Scoreboard.SkinName, null);
         }
 
         private void clearHistory_Executed(object sender, ExecutedRoutedEventArgs e)
