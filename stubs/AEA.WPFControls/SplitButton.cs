@@ -58,13 +58,13 @@ namespace AEA.WPFControls
         /// </summary>
         public object SelectionBoxItem
         {
-            get { return (chosen == null && Items.Count > 0) ? Items[0] : chosen; }
+            get { return chosen; }
         }
 
         protected override void OnInitialized(System.EventArgs e)
         {
             base.OnInitialized(e);
-            Choose(SelectionBoxItem as SplitButtonItem);
+            Choose((Items.Count > 0) ? (SplitButtonItem)Items[0] : null);
         }
 
         void Choose(SplitButtonItem item)
