@@ -230,6 +230,7 @@ namespace BrineNex.DotsGame
             {
                 this.helpWindow = new HowToPlay();
                 this.helpWindow.Owner = this;
+                this.helpWindow.Closed += delegate(object closedSender, EventArgs closedArgs) { this.helpWindow = null; };
             }
             this.helpWindow.Show();
         }
