@@ -185,13 +185,11 @@ namespace BrineNex.DotsGame
                 maxScore = this.FindMinScoreMove(conceedMoves);
                 if (maxScore > 0)
                 {
-                    // maxScore is reset, so a concede move returns false even though a move was
-                    // added.
-                    maxScore = 0;
+                    isFoundMove = true;
                     bestMoves.AddMove(conceedMoves.Move(0));
                 }
             }
-            return (maxScore) > 0;
+            return isFoundMove;
         }
 
         bool FreeSquares { get; set; }
@@ -343,6 +341,7 @@ namespace BrineNex.DotsGame
             // second line, the one that takes the square.
             if (score == 0 && checkLines.SideCount(squareID) == 3)
             {
+                list.AddMove(squareID, side);
                 j = checkLines.GetFreeSide(squareID);
                 score += this.GetMoveScore(squareID, j, checkLines, list);
             }

@@ -289,6 +289,7 @@ namespace BrineNex.DotsGame
             this.Scoreboard.CurrentPlayer = this.computer;
 
             /* Find next moves that maximize score potential. */
+            DotSquare moveGame = this.game;
             this.game.FindBestMove(this.playerMoves);
             square = this.playerMoves.Move(0).squareID;
             side = this.playerMoves.Move(0).side;
@@ -318,9 +319,10 @@ namespace BrineNex.DotsGame
             // is queued, and these are the follow-up lines of a capture chain.
             animated.MakeMoveCompleted += delegate(object sender, EventArgs e)
             {
-                // Every callback checks AnimationInProgress, because NewGame clears it, and
-                // callbacks from an abandoned game must then do nothing.
-                if (this.AnimationInProgress)
+                // Every callback checks AnimationInProgress, because NewGame clears it, and the
+                // game, because a move in the new game sets the flag again. Callbacks from an
+                // abandoned game must then do nothing.
+                if (this.AnimationInProgress && moveGame == this.game)
                 {
                     /* queue the rest of the lines to animate. */
                     animated.PlayMoveList(this.playerMoves, 1);
@@ -336,7 +338,7 @@ namespace BrineNex.DotsGame
             };
             animated.SingleMoveCompleted += delegate(object sender, MoveEventArgs e)
             {
-                if (this.AnimationInProgress)
+                if (this.AnimationInProgress && moveGame == this.game)
                 {
                     // Each queued line is applied to the game model only after its own animation
                     // ends, so the model and the screen stay in step.
@@ -345,7 +347,7 @@ namespace BrineNex.DotsGame
             };
             animated.AllMovesCompleted += delegate(object sender, MoveEventArgs e)
             {
-                if (this.AnimationInProgress)
+                if (this.AnimationInProgress && moveGame == this.game)
                 {
                     // After a scoring move the computer keeps its turn and moves again. Only a
                     // non-scoring move passes the turn back to the human.

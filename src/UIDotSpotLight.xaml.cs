@@ -124,7 +124,7 @@ namespace BrineNex.DotsGame
             if (cycles > 0)
             {
                 //set up our event
-                spotOnTarget = spotMoved;
+                SpotOnTarget += spotMoved;
 
                 // pick a random corner that isn't where we are
                 Random rnd = new Random();

@@ -496,6 +496,7 @@ namespace BrineNex.DotsGame
         void OnResetSelected(object sender, RoutedEventArgs e)
         {
             SplitButtonItem item = (SplitButtonItem)e.Source;
+            IsPrefill = false;
  
             if (item == newGame)
             {
@@ -503,8 +504,6 @@ namespace BrineNex.DotsGame
             }
             else
             {
-                // Unlike OnResetGame, IsPrefill is not cleared first, so after choosing New here
-                // it keeps its previous value.
                 System.Windows.Input.ApplicationCommands.SelectAll.Execute(item, this);
                 IsPrefill = true;
             }

@@ -111,7 +111,7 @@ namespace BrineNex.DotsGame.Tests
                     lines.SetLine(square, side);
                 }
 
-                Assert.False(game.FindBestMove(moves));
+                Assert.True(game.FindBestMove(moves));
                 Assert.Equal(1, moves.Count);
                 Assert.False(lines.GetLine(moves.Move(0).squareID, moves.Move(0).side));
                 lines.SetLine(moves.Move(0).squareID, moves.Move(0).side);
@@ -128,8 +128,7 @@ namespace BrineNex.DotsGame.Tests
             DotSquare game = Board(2, OneAndThreeChains);
             MoveList moves = new MoveList(2);
 
-            game.FindBestMove(moves);
-
+            Assert.True(game.FindBestMove(moves));
             Assert.Equal(1, moves.Count);
             Assert.Equal(0, moves.Move(0).squareID);
             Assert.Contains(moves.Move(0).side, new[] { Side.Top, Side.Left });
@@ -163,8 +162,18 @@ namespace BrineNex.DotsGame.Tests
 
             Assert.Equal("You must concede at least one square.", Board(2, OneAndThreeChains).GenerateHint(moves));
             // Two chains of two: squares 0 and 1, squares 2 and 3.
-            DotSquare game = Board(2, (0, Side.Top), (0, Side.Bottom), (1, Side.Top), (1, Side.Bottom), (2, Side.Bottom), (3, Side.Bottom));
-            Assert.Equal("You must concede at least 2 squares.", game.GenerateHint(moves));
+            (int, Side)[] twoChains = { (0, Side.Top), (0, Side.Bottom), (1, Side.Top), (1, Side.Bottom), (2, Side.Bottom), (3, Side.Bottom) };
+            for (int tries = 0; tries < 30; tries++)
+            {
+                Assert.Equal("You must concede at least 2 squares.", Board(2, twoChains).GenerateHint(moves));
+                // The list plays in order: the conceding line, then each line that takes a square.
+                DotSquare game = Board(2, twoChains);
+                Assert.False(game.SetLine(moves.Move(0).squareID, moves.Move(0).side));
+                for (int i = 1; i < moves.Count; i++)
+                {
+                    Assert.True(game.SetLine(moves.Move(i).squareID, moves.Move(i).side));
+                }
+            }
         }
 
         [Fact]
