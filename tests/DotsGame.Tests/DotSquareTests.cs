@@ -165,9 +165,9 @@ namespace BrineNex.DotsGame.Tests
             (int, Side)[] twoChains = { (0, Side.Top), (0, Side.Bottom), (1, Side.Top), (1, Side.Bottom), (2, Side.Bottom), (3, Side.Bottom) };
             for (int tries = 0; tries < 30; tries++)
             {
-                Assert.Equal("You must concede at least 2 squares.", Board(2, twoChains).GenerateHint(moves));
-                // The list plays in order: the conceding line, then each line that takes a square.
                 DotSquare game = Board(2, twoChains);
+                Assert.Equal("You must concede at least 2 squares.", game.GenerateHint(moves));
+                // The list plays in order: the conceding line, then each line that takes a square.
                 Assert.False(game.SetLine(moves.Move(0).squareID, moves.Move(0).side));
                 for (int i = 1; i < moves.Count; i++)
                 {
