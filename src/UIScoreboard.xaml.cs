@@ -308,14 +308,13 @@ namespace BrineNex.DotsGame
         {
             bool playAgain = false;
 
-            // These name the opposite roles from their variables: opponentScore holds the human's
-            // score, so the first branch below is the human winning or tying.
-            Int32 opponentScore = (ComputerPlayer == Owner.Player1) ? Player2Score : Player1Score;
-            Int32 localPlayerScore = (ComputerPlayer == Owner.Player1) ? Player1Score : Player2Score;
+            // The first branch below is the human winning or tying.
+            Int32 humanScore = (ComputerPlayer == Owner.Player1) ? Player2Score : Player1Score;
+            Int32 computerScore = (ComputerPlayer == Owner.Player1) ? Player1Score : Player2Score;
 
             GameInProgress = false;
 
-            if (opponentScore >= localPlayerScore)
+            if (humanScore >= computerScore)
             {
                 // A best time is recorded when none exists (0) or the new game is faster. A tie
                 // counts as a win.
