@@ -129,7 +129,7 @@ namespace BrineNex.DotsGame
             }
             // If no game is in progress, the default Yes is returned and stopping is allowed
             // without asking.
-            return (result == MessageBoxResult.Yes) ? true : false;
+            return (result == MessageBoxResult.Yes);
         }
         private void NewGame_Executed(object sender, ExecutedRoutedEventArgs e)
         {

@@ -38,31 +38,31 @@ namespace BrineNex.DotsGame
 
       // Find the corner dot square adjacent to resident dot
       Segment dotSeg;
-      int dotSquare = gameBoard.LineToSegment(square, side, out dotSeg);
+      int dotNum = gameBoard.LineToSegment(square, side, out dotSeg);
 
-      dot1 = (UIDotCorner)gameBoard.BoardGrid.Children[dotSquare];
+      dot1 = (UIDotCorner)gameBoard.BoardGrid.Children[dotNum];
       dot1.AnimateSegementOn(moveStoryboard, dotSeg);
 
       // A line touches two dots; the neighbour draws the opposite segment, so both halves appear
       // together.
-      dot2 = gameBoard.Adjacent(dotSquare, dotSeg);
+      dot2 = gameBoard.Adjacent(dotNum, dotSeg);
       dot2.AnimateSegementOn(moveStoryboard, UIDotCorner.Opposite(dotSeg));
     }
 
     public void SetOwner(int square, Owner player)
     {
-      Segment traverseDot;
+      Segment orientation;
       // The dot found from the box's top side is used as the box's north-west corner; the other
       // three corners are reached from it by stepping south, east, then south again.
-      int moveSquare = gameBoard.LineToSegment(square, Side.Top, out traverseDot);
+      int dotNum = gameBoard.LineToSegment(square, Side.Top, out orientation);
 
-      UIDotCorner curDot = (UIDotCorner)gameBoard.BoardGrid.Children[moveSquare];
+      UIDotCorner curDot = (UIDotCorner)gameBoard.BoardGrid.Children[dotNum];
       curDot.AnimateSetOwner(moveStoryboard, Region.SouthEast, player);
 
-      curDot = gameBoard.Adjacent(moveSquare, Segment.South);
+      curDot = gameBoard.Adjacent(dotNum, Segment.South);
       curDot.AnimateSetOwner(moveStoryboard, Region.NorthEast, player);
 
-      curDot = gameBoard.Adjacent(moveSquare, Segment.East);
+      curDot = gameBoard.Adjacent(dotNum, Segment.East);
       curDot.AnimateSetOwner(moveStoryboard, Region.SouthWest, player);
 
       curDot = gameBoard.Adjacent(curDot.DotNum, Segment.South);
@@ -77,7 +77,6 @@ namespace BrineNex.DotsGame
     {
       moveStoryboard.Completed += delegate(object sender, EventArgs e)
       {
-        moveStoryboard = null;
         moveStoryboard = new Storyboard();
 
         if (MakeMoveCompleted != null)

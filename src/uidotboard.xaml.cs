@@ -19,7 +19,7 @@ namespace BrineNex.DotsGame {
         static UIDotBoard() {
             // DP for controlling the overall segmentSize and column count of the UIDotBoards grid.
             UIDotBoard.dotsPerRowProperty = System.Windows.DependencyProperty.Register(
-                "GameSize", typeof(int), typeof(UIDotBoard), new System.Windows.FrameworkPropertyMetadata((int)6, OnGameSizeChanged));
+                "GameSize", typeof(int), typeof(UIDotBoard), new System.Windows.FrameworkPropertyMetadata(6, OnGameSizeChanged));
         }
 
         // Class handles creation of a 6 X 6 gameboard made up of UIDotCorner user controls
@@ -186,10 +186,10 @@ namespace BrineNex.DotsGame {
             BoardGrid.Columns = DotsPerRow;
             theSpot.DimSpot(true);
             // Populate the cells
-            int squareID = BoardGrid.Rows * BoardGrid.Columns;
+            int dotCount = BoardGrid.Rows * BoardGrid.Columns;
             // One UIDotCorner is created for each dot, in row-major order, so a child index equals
             // the dot number.
-            for (int index = 0; index < squareID; index++) {
+            for (int index = 0; index < dotCount; index++) {
                 UIDotCorner dotCorner = new UIDotCorner(index);
                 // The brushes come from resources found through this control, so a skin must
                 // define DotBrush, VertLineBrush, HorzLineBrush and SpotLightBrush.
@@ -200,7 +200,7 @@ namespace BrineNex.DotsGame {
 
                 // Segments that point off the board are disabled, so no line can leave the edge.
                 if (index < BoardGrid.Columns) dotCorner.SetSegment(Segment.North, SegmentState.Disabled);
-                if (index >= squareID - BoardGrid.Columns) dotCorner.SetSegment(Segment.South, SegmentState.Disabled);
+                if (index >= dotCount - BoardGrid.Columns) dotCorner.SetSegment(Segment.South, SegmentState.Disabled);
                 if (index % BoardGrid.Columns == 0) dotCorner.SetSegment(Segment.West, SegmentState.Disabled);
                 if (index % BoardGrid.Columns == BoardGrid.Columns - 1) dotCorner.SetSegment(Segment.East, SegmentState.Disabled);
 
